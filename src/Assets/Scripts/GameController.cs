@@ -739,7 +739,7 @@ public class GameController : MonoBehaviour {
             StartCoroutine(GameSuccess(0.5f));
         }
         else {
-            Common.FalseSound();
+            if (!bFlag) Common.FalseSound();
             touchAllowed = true;
         }
         colorIndex++;
