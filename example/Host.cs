@@ -100,13 +100,21 @@ public class Host
     List<GameObject> ClonesOf(Sprite sprite) => Engine.Objects.Where(o => o.GetComponent<SpriteRenderer>()?.sprite == sprite)
         .OrderByDescending(o => Math.Round(o.transform.position.y, 3)).ThenBy(o => o.transform.position.x).ToList();
 
+    // The letter cells row by row from the top, and how many a row.
+    (List<GameObject> cells, int n) Cells()
+    {
+        List<GameObject> cells = ClonesOf(letterSprite);
+        return (cells, (int)Math.Sqrt(cells.Count));
+    }
+
+    static string Caption(GameObject canvas) => canvas.name + ": " + canvas.GetComponentInChildren<Text>().text;
+
     static string TextOf(GameObject go) => go.GetComponentInChildren<TextMeshPro>().text;
 
     // The letters of the grid, row by row from the top.
     public string[,] Grid()
     {
-        List<GameObject> cells = ClonesOf(letterSprite);
-        int n = (int)Math.Sqrt(cells.Count);
+        var (cells, n) = Cells();
         string[,] grid = new string[n, n];
         for (int k = 0; k < cells.Count; k++) grid[k / n, k % n] = TextOf(cells[k]);
         return grid;
@@ -115,8 +123,7 @@ public class Host
     // The cells whose centre lies under a mark's bar (a sprite is 100 pixels a world unit).
     public bool[,] Marked()
     {
-        List<GameObject> cells = ClonesOf(letterSprite);
-        int n = (int)Math.Sqrt(cells.Count);
+        var (cells, n) = Cells();
         bool[,] marked = new bool[n, n];
         foreach (GameObject bar in ClonesOf(barSprite))
         {
@@ -139,13 +146,12 @@ public class Host
     public string Level => level.text;
     public string Timer => timer.text;
     public string Slide => slide.text;
-    public string Shown => string.Join(" | ", canvases.Where(c => c.canvas.activeSelf).Select(c => c.canvas.name + ": " + c.canvas.GetComponentInChildren<Text>().text));
+    public string Shown => string.Join(" | ", canvases.Where(c => c.canvas.activeSelf).Select(c => Caption(c.canvas)));
 
     // Where cell (row, col) is on the screen, from the grid's first cells; a cell off the grid lies where its rows and columns would go on.
     Vector3 CellOnScreen(int row, int col)
     {
-        List<GameObject> cells = ClonesOf(letterSprite);
-        int n = (int)Math.Sqrt(cells.Count);
+        var (cells, n) = Cells();
         Vector3 first = Camera.main.WorldToScreenPoint(cells[0].transform.position);
         Vector3 right = Camera.main.WorldToScreenPoint(cells[1].transform.position), below = Camera.main.WorldToScreenPoint(cells[n].transform.position);
         return new Vector3(first.x + col * (right.x - first.x) + row * (below.x - first.x), first.y + col * (right.y - first.y) + row * (below.y - first.y), 0);
@@ -202,7 +208,7 @@ public class Host
         for (int r = 0; r < n; r++)
             s.AppendLine(r.ToString().PadLeft(4) + string.Concat(Enumerable.Range(0, n).Select(c => marked[r, c] ? " [" + grid[r, c] + "]" : "  " + grid[r, c] + " ")).TrimEnd());
         foreach (var c in canvases.Where(c => c.canvas.activeSelf))
-            s.AppendLine("== " + c.canvas.name + ": " + c.canvas.GetComponentInChildren<Text>().text + " ==  buttons: " + string.Join(", ", c.buttons));
+            s.AppendLine("== " + Caption(c.canvas) + " ==  buttons: " + string.Join(", ", c.buttons));
         foreach (string line in Engine.TakeReports()) s.AppendLine("  > " + line);
         return s.ToString();
     }

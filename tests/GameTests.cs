@@ -64,7 +64,6 @@ public class GameTests
     static void FindAll(Host host)
     {
         foreach (string word in Listed(host)) Drag(host, Find(host, word));
-        host.Do("wait 1");
     }
 
     [Fact]
@@ -172,7 +171,7 @@ public class GameTests
     {
         string prefs = Prefs(Played);
         Host host = new Host(prefs);
-        foreach (string word in Listed(host)) Drag(host, Find(host, word));
+        FindAll(host);
         string output = host.Do("wait 1");
         Assert.Equal("Success: Level 1", host.Shown);
         Assert.Contains(Interstitial, output);
@@ -248,6 +247,7 @@ public class GameTests
     {
         Host host = Launch(Played);
         FindAll(host);
+        host.Do("wait 1");
         string output = host.Do("tap Rate");
         Assert.Contains("sound: click", output);
         Assert.Contains("link opened: " + Common.linkStr, output);

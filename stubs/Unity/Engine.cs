@@ -49,7 +49,7 @@ namespace UnityEngine
             for (int n = 0; n < frames; n++)
             {
                 frame++;
-                foreach (MonoBehaviour b in Behaviours(objects.ToList()))
+                foreach (MonoBehaviour b in Behaviours(objects))
                     if (b != null && b.gameObject.activeSelf) Call(b, "Update");
                 foreach (Routine r in routines.ToArray())
                     if (r.frame <= frame && routines.Remove(r) && r.owner != null) Resume(r);
@@ -90,12 +90,12 @@ namespace UnityEngine
                 if (!go.persistent && go.parent == null) Object.Destroy(go);
             int first = objects.Count;
             build();
-            List<MonoBehaviour> loaded = Behaviours(objects.Skip(first).ToList());
+            List<MonoBehaviour> loaded = Behaviours(objects.Skip(first));
             foreach (MonoBehaviour b in loaded) if (b != null) Call(b, "Awake");
             foreach (MonoBehaviour b in loaded) if (b != null) Call(b, "Start");
         }
 
-        static List<MonoBehaviour> Behaviours(List<GameObject> gos) => gos.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+        static List<MonoBehaviour> Behaviours(IEnumerable<GameObject> gos) => gos.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
 
         static void Call(MonoBehaviour b, string message) =>
             b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes)
