@@ -162,15 +162,17 @@ public class Host
     {
         string[] w = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string error = null;
-        if (w.Length == 3 && w[0] == "down")
+        int row = 0, col = 0;
+        bool cell = w.Length == 3 && int.TryParse(w[1], out row) && int.TryParse(w[2], out col);
+        if (cell && w[0] == "down")
         {
-            Input.mousePosition = pressedAt = CellOnScreen(int.Parse(w[1]), int.Parse(w[2]));
+            Input.mousePosition = pressedAt = CellOnScreen(row, col);
             Input.pressed = true;
             Engine.Step();
         }
-        else if (w.Length == 3 && w[0] == "move")
+        else if (cell && w[0] == "move")
         {
-            Vector3 p = CellOnScreen(int.Parse(w[1]), int.Parse(w[2]));
+            Vector3 p = CellOnScreen(row, col);
             float dx = p.x - pressedAt.x, dy = p.y - pressedAt.y, longest = Math.Max(Math.Abs(dx), Math.Abs(dy));
             float past = longest == 0 ? 0 : 0.2f * (CellOnScreen(0, 1).x - CellOnScreen(0, 0).x) / longest;
             Input.mousePosition = new Vector3(p.x + dx * past, p.y + dy * past, 0);
@@ -187,8 +189,8 @@ public class Host
             if (canvas != null) typeof(GameController).GetMethod(w[1] + "OnClick").Invoke(controller, null);
             else error = "no button " + w[1] + " on this screen";
         }
-        else if (w.Length == 2 && w[0] == "wait")
-            Engine.Step((int)Math.Round(float.Parse(w[1]) * Engine.FrameRate));
+        else if (w.Length == 2 && w[0] == "wait" && float.TryParse(w[1], out float seconds))
+            Engine.Step((int)Math.Round(seconds * Engine.FrameRate));
         else
             error = "commands: down R C, move R C, up, tap NAME, wait S, quit";
         return Draw() + (error == null ? "" : error + "\n");

@@ -124,6 +124,8 @@ public class GameTests
             Assert.Equal(string.Concat(Enumerable.Range(0, 4).Select(k => g[6 + k * dr, 6 + k * dc])), host.Slide);
             host.Do("up");
         }
+        Assert.EndsWith("commands: down R C, move R C, up, tap NAME, wait S, quit\n", host.Do("down 6 x"));
+        Assert.EndsWith("commands: down R C, move R C, up, tap NAME, wait S, quit\n", host.Do("wait x"));
     }
 
     [Fact]

@@ -11,7 +11,7 @@ public class AdmobRewardAds : MonoBehaviour
     private void Start()
     {
         if (Inst == null) Inst = this;
-        else if (Inst != this) Destroy(gameObject);
+        else if (Inst != this) { Destroy(gameObject); return; }
 
         string appId = androidAppId;
         MobileAds.Initialize(appId);
@@ -34,6 +34,19 @@ public class AdmobRewardAds : MonoBehaviour
         rewardBasedVideo.OnAdLeavingApplication += this.HandleRewardBasedVideoLeftApplication;
 
         this.RequestRewardBasedVideo();
+    }
+
+    // The video ad is one shared instance: a destroyed component must not stay subscribed to it.
+    private void OnDestroy()
+    {
+        if (this.rewardBasedVideo == null) return;
+        rewardBasedVideo.OnAdLoaded -= this.HandleRewardBasedVideoLoaded;
+        rewardBasedVideo.OnAdFailedToLoad -= this.HandleRewardBasedVideoFailedToLoad;
+        rewardBasedVideo.OnAdOpening -= this.HandleRewardBasedVideoOpened;
+        rewardBasedVideo.OnAdStarted -= this.HandleRewardBasedVideoStarted;
+        rewardBasedVideo.OnAdRewarded -= this.HandleRewardBasedVideoRewarded;
+        rewardBasedVideo.OnAdClosed -= this.HandleRewardBasedVideoClosed;
+        rewardBasedVideo.OnAdLeavingApplication -= this.HandleRewardBasedVideoLeftApplication;
     }
 
     private void RequestRewardBasedVideo()
