@@ -9,7 +9,7 @@ public class Ads : MonoBehaviour
 	private string admobAdsId;
     private string admobExtraAdsId;
     private string admobBannerAdsId;
-    private InterstitialAd interstial;
+    private InterstitialAd interstitial;
     private InterstitialAd extraInterstitial;
     private BannerView bannerView;
     public static Ads instance;
@@ -64,14 +64,14 @@ public class Ads : MonoBehaviour
 
     public void RequestInterstitial()
     {
-        interstial = new InterstitialAd(admobAdsId);
+        interstitial = new InterstitialAd(admobAdsId);
         AdRequest request = new AdRequest.Builder().Build();
-        interstial.LoadAd(request);
+        interstitial.LoadAd(request);
     }
     public void ShowInterstitial()
     {
-        if (interstial.IsLoaded())
-            interstial.Show();
+        if (interstitial.IsLoaded())
+            interstitial.Show();
     }
 
     public void RequestExtraInterstitial()

@@ -31,7 +31,7 @@ public class Common : MonoBehaviour
     }
 
 
-    public static int LETTER_ODER = 22;
+    public static int LETTER_ORDER = 22;
     public static float STD_SC = 0.8f;
     public static float C_SLIDE = 1.7f;
 

@@ -39,7 +39,7 @@ public class GameController : MonoBehaviour {
     private string[,] letterArr;
     private int dir = -1;
     private int totalTime = 130;
-    List<bool> bLst = new List<bool>();
+    List<bool> foundLst = new List<bool>();
     private int max_search_col = 3;
     private int max_search_row = 2;
     private List<string> words = new List<string>();
@@ -89,15 +89,15 @@ public class GameController : MonoBehaviour {
         searchWordLst = RndWords();
         searchArr = InstSearchLetters(2, 3);
         for (int i = 0; i < searchWordLst.Count; i++) {
-            bLst.Add(false);
+            foundLst.Add(false);
         }
         FillUp();
         UpdateText(txtSlide, string.Empty);
         ChangeSecFormat(totalTime);
-        int firslPlay = Common.GetInt(Common.FIRST_PLAY);
-        if (firslPlay == 0) {
+        int firstPlay = Common.GetInt(Common.FIRST_PLAY);
+        if (firstPlay == 0) {
             canvasGuide.SetActive(true);
-            Common.SetInt(Common.FIRST_PLAY, firslPlay + 1);
+            Common.SetInt(Common.FIRST_PLAY, firstPlay + 1);
         } else {
             StartCoroutine(CountDown(1));
             Ads.instance.ShowBanner();
@@ -186,13 +186,13 @@ public class GameController : MonoBehaviour {
                 posArr[i, j] = Camera.main.ScreenToWorldPoint(new Vector2(y, yPos));
             }
         }
-        int search_row = 0;
+        int wordIndex = 0;
         int count = searchWordLst.Count;
         for (int i = 0; i < row; i++) {
             for (int j = 0; j < col; j++) {
-                if (search_row < count) {
-                    goArr[i, j] = InstGO(letterSearchPrefab, posArr[i, j], width, searchWordLst[search_row].ToUpper(), 1);
-                    search_row++;
+                if (wordIndex < count) {
+                    goArr[i, j] = InstGO(letterSearchPrefab, posArr[i, j], width, searchWordLst[wordIndex].ToUpper(), 1);
+                    wordIndex++;
                 }
                 else {
                     string name = string.Empty;
@@ -664,17 +664,17 @@ public class GameController : MonoBehaviour {
 
     private void CheckResult() {
         touchAllowed = false;
-        bool bFlag = false;
+        bool bFound = false;
         for (int i = 0; i < searchWordLst.Count; i++) {
             string str = searchWordLst[i].ToUpper();
-            if (str == currStr && !bLst[i]) {
-                bLst[i] = true;
-                bFlag = true;
+            if (str == currStr && !foundLst[i]) {
+                foundLst[i] = true;
+                bFound = true;
                 BlurStr(currStr);
                 break;
             }
         }
-        if (bFlag) {
+        if (bFound) {
             Common.RightSound();
             float width = (letterIndexLst.Count - 1) * gDesignWidth;
             Vector2 firstPos = Camera.main.WorldToScreenPoint(gPosArr[letterIndexLst[0].i, letterIndexLst[0].j]);
@@ -725,21 +725,21 @@ public class GameController : MonoBehaviour {
                 InstMark(horSqPrefab, mPos, Common.STD_SC * gDesignWidth, width, gPosArr[letterIndexLst[0].i, letterIndexLst[0].j], gPosArr[letterIndexLst[letterIndexLst.Count - 1].i, letterIndexLst[letterIndexLst.Count - 1].j], 2, -45.0f);
             }
         }
-        bool bMax = true;
-        for (int i = 0; i < bLst.Count; i++) {
-            if (!bLst[i]) {
-                bMax = false;
+        bool bAllFound = true;
+        for (int i = 0; i < foundLst.Count; i++) {
+            if (!foundLst[i]) {
+                bAllFound = false;
                 break;
             }
         }
-        if (bMax) {
+        if (bAllFound) {
             touchAllowed = false;
             gameEnded = true;
             Debug.Log("Done !!!");
             StartCoroutine(GameSuccess(0.5f));
         }
         else {
-            if (!bFlag) Common.FalseSound();
+            if (!bFound) Common.FalseSound();
             touchAllowed = true;
         }
         colorIndex++;
