@@ -13,8 +13,7 @@ public class AdmobRewardAds : MonoBehaviour
         if (Inst == null) Inst = this;
         else if (Inst != this) { Destroy(gameObject); return; }
 
-        string appId = androidAppId;
-        MobileAds.Initialize(appId);
+        MobileAds.Initialize(androidAppId);
 
         this.rewardBasedVideo = RewardBasedVideoAd.Instance;
 
@@ -51,12 +50,10 @@ public class AdmobRewardAds : MonoBehaviour
 
     private void RequestRewardBasedVideo()
     {
-        string adUnitId = androidAdUnitId;
-
         // Create an empty ad request.
         AdRequest request = new AdRequest.Builder().Build();
         // Load the rewarded video ad with the request.
-        this.rewardBasedVideo.LoadAd(request, adUnitId);
+        this.rewardBasedVideo.LoadAd(request, androidAdUnitId);
     }
 
     public void HandleRewardBasedVideoLoaded(object sender, EventArgs args)
@@ -89,11 +86,9 @@ public class AdmobRewardAds : MonoBehaviour
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
-        string type = args.Type;
-        double amount = args.Amount;
         MonoBehaviour.print(
             "HandleRewardBasedVideoRewarded event received for "
-                        + amount.ToString() + " " + type);
+                        + args.Amount.ToString() + " " + args.Type);
 		Common.RewardSuccess ();
     }
 

@@ -77,7 +77,7 @@ public class GameController : MonoBehaviour {
         float R = Common.CENTER_R;
         gPosArr = GetPos(numRow, numCol, ref gDesignWidth, ref R);
         var bgPos = Camera.main.ScreenToWorldPoint(new Vector2(Screen.width / 2f, Screen.height * R - Common.C_SLIDE * gDesignWidth));
-        GameObject background = InstGO(bgPrefab, bgPos, gDesignWidth * numRow, 0);
+        InstGO(bgPrefab, bgPos, gDesignWidth * numRow, 0);
         letterInstArr = InstLetters();
         letterArr = new string[numRow, numCol];
         for (int i = 0; i < numRow; i++) {
@@ -87,7 +87,7 @@ public class GameController : MonoBehaviour {
         }
         words = GetWordPerLevel(level);
         searchWordLst = RndWords();
-        searchArr = InstSearchLetters(2, 3);
+        searchArr = InstSearchLetters(max_search_row, max_search_col);
         for (int i = 0; i < searchWordLst.Count; i++) {
             foundLst.Add(false);
         }
@@ -156,8 +156,7 @@ public class GameController : MonoBehaviour {
         GameObject[,] goArr = new GameObject[numRow, numCol];
         for (int i = 0; i < numRow; i++) {
             for (int j = 0; j < numCol; j++) {
-                string name = string.Empty;
-                goArr[i, j] = InstGO(letterPrefab, gPosArr[i, j], gDesignWidth, name, 1);
+                goArr[i, j] = InstGO(letterPrefab, gPosArr[i, j], gDesignWidth, string.Empty, 1);
             }
         }
         return goArr;
@@ -195,8 +194,7 @@ public class GameController : MonoBehaviour {
                     wordIndex++;
                 }
                 else {
-                    string name = string.Empty;
-                    goArr[i, j] = InstGO(letterSearchPrefab, posArr[i, j], width, name, 1);
+                    goArr[i, j] = InstGO(letterSearchPrefab, posArr[i, j], width, string.Empty, 1);
                 }
             }
         }
@@ -273,7 +271,7 @@ public class GameController : MonoBehaviour {
                 if (letterArr[i, j] != string.Empty) {
                     str = letterArr[i, j];
                 } else {
-                    str = alphabet[RndInt(0, 26)];
+                    str = alphabet[RndInt(0, alphabet.Length)];
                 }
                 letterInstArr[i, j].name = str.ToUpper();
                 letterInstArr[i, j].GetComponentInChildren<TextMeshPro>().text = str.ToUpper();
@@ -353,8 +351,6 @@ public class GameController : MonoBehaviour {
     }
 
     private void GetSameLetter(string word0, string word1, ref int pos0, ref int pos1) {
-        string str = string.Empty;
-        List<string> resLst = new List<string>();
         List<int> pos0Lst = new List<int>();
         List<int> pos1Lst = new List<int>();
         for (int k = 0; k < word0.Length; k++) {
@@ -594,7 +590,6 @@ public class GameController : MonoBehaviour {
                 }
             }
             if (!bExistIntersect) {
-                string strIndex = string.Empty;
                 FillLetter(lst0, words[rndWordIndex], indexColor);
                 lstRes.Add(words[rndWordIndex]);
                 indexLst.Add(lst0);
